@@ -1,12 +1,12 @@
 using System;
 using WaveEngine.Adapter;
-using TheSecretOfIsisProject;
+using PongProject;
 
 namespace TheSecretOfIsis
 {
     public class App : WaveEngine.Adapter.Application
     {
-        private TheSecretOfIsisProject.Game game;
+        private PongProject.Game game;
         public App()
         {
             this.WindowTitle = "The Secret of Isis";
@@ -19,7 +19,7 @@ namespace TheSecretOfIsis
             this.WindowTitle = "The Secret of Isis";
             // The game is created here rather than in the constructor, once the adapter is
             // available.
-            this.game = new TheSecretOfIsisProject.Game();
+            this.game = new PongProject.Game();
             this.game.Initialize(this.Adapter);
         }
         public override void Update(TimeSpan elapsedTime)

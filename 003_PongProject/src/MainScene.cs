@@ -163,7 +163,7 @@ namespace PongProject
 
 			// Completed animations are filtered after updating, so one that completes still gets
 			// this frame's update.
-			this.animations.ForEach(animation => animation.Update(gameTime));
+			this.animations.ToList().ForEach(animation => animation.Update(gameTime));
 			this.animations = this.animations.Where(animation => !animation.IsCompleted).ToList();
 
 			this.EntityManager.Find<Entity>("ScoreText").FindComponent<TextControl>().Text = this.model.Score.ToString(CultureInfo.InvariantCulture);

@@ -1,0 +1,11 @@
+namespace PongProject.GameModel
+{
+	public enum ShapeTransforms
+	{
+		CounterClockwiseRotation,
+		ClockwiseRotation,
+		MoveLeft,
+		MoveRight,
+		MoveDown,
+	}
+}
