@@ -150,9 +150,9 @@ public class Control : MonoBehaviour {
             }else if(Input.GetMouseButton(0)) {
                 UpdateTouch(0, Input.mousePosition);
             }
-            // Holding Left Ctrl is meant to simulate a second touch (id 1) at the screen center.
+            // Holding Left Ctrl simulates a second touch (id 1) at the screen center.
             if (Input.GetKey(KeyCode.LeftControl)) {
-                if (ctrlState == TouchState.Touch) {
+                if (ctrlState == TouchState.Touch || ctrlState == TouchState.Begin) {
                     ctrlState = TouchState.Touch;
                     UpdateTouch(1, screen * 0.5f);
                 }else if (ctrlState == TouchState.None) {

@@ -44,7 +44,7 @@ public class Interface : MonoBehaviour {
     /// The layout is refreshed only when the screen size changes, for example on rotation or a
     /// window resize.
     /// </summary>
-    void Update () {
+    protected virtual void Update () {
         if (currentWidth != Screen.width || currentHeight != Screen.height) {
             currentWidth = Screen.width;
             currentHeight = Screen.height;

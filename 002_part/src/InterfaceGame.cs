@@ -82,7 +82,8 @@ public class InterfaceGame : Interface {
         pauseMessageShadow.visible = isPaused;
     }
 
-    void Update() {
+    protected override void Update() {
+        base.Update();
         if (messageAnimation > 0) {
             // The timer runs from 4 to 0 at 3 units per second, about 1.33 seconds in all. From 4
             // to 3 the message slides in from the left, from 3 to 1 it holds at the center, and
