@@ -106,14 +106,18 @@ namespace Tests
         }
 
         [Fact]
-        public void InterfaceCreateKeepsOneOfTheSameTypeOrReplacesIt()
+        public void InterfaceCreateKeepsOneOfTheSameTypeAndReplacesAnother()
         {
             var game = Interface.Create<InterfaceGame>();
             Assert.Same(game, Interface.Create<InterfaceGame>());
-            var fresh = Interface.Create<InterfaceGame>(false);
-            Assert.NotSame(game, fresh);
-            Assert.Equal(new[] { fresh }, UnityEngine.Object.FindObjectsOfType<InterfaceGame>());
-            Assert.Equal(6, UnityEngine.Object.FindObjectsOfType<Label>().Length);
+            var other = Interface.Create<OtherInterface>();
+            Assert.Same(other, Interface.currentInterface);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<InterfaceGame>());
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<Label>());
+        }
+
+        private class OtherInterface : Interface
+        {
         }
 
         [Fact]
@@ -186,13 +190,13 @@ namespace Tests
         {
             new GameObject().AddComponent<SoundEffects>();
             Frame();
-            var output = new StringWriter();
+            var (output, standardOutput) = (new StringWriter(), Console.Out);
             Console.SetOut(output);
             SoundEffects.pause.Play(SoundEffects.BUTTON_VOLUME);
             SoundEffects.drop.PlayThread(0.5f);
             SoundEffects.lose.audioSource.enabled = false;
             SoundEffects.switchBlocks.Play();
-            Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+            Console.SetOut(standardOutput);
             Assert.Equal("sound pause at volume 0.4\nsound boom at volume 0.5\n", output.ToString());
         }
     }
