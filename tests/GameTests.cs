@@ -60,7 +60,8 @@ namespace Tests
             var start = this.Cells(shape);
 
             // A key is read again only 100 ms after the last press: the first frame of A applies,
-            // D then applies on the fifth frame it is held, S and Q and E likewise on the seventh.
+            // D then applies on the fifth frame it is held, S and E and Q likewise on the seventh.
+            // Turning clockwise first lets every shape turn one row below the top, the I too.
             this.Frames(3, 'A');
             Assert.Equal(start.Select(cell => (cell.X - 1, cell.Y)), this.Cells(shape));
             this.Frames(4, 'D');
@@ -69,9 +70,9 @@ namespace Tests
             this.Frames(7, 'S');
             var lowered = start.Select(cell => (cell.X, cell.Y + 1)).ToArray();
             Assert.Equal(lowered, this.Cells(shape));
-            this.Frames(7, 'Q');
-            Assert.NotEqual(lowered, this.Cells(shape));
             this.Frames(7, 'E');
+            Assert.NotEqual(lowered, this.Cells(shape));
+            this.Frames(7, 'Q');
             Assert.Equal(lowered, this.Cells(shape));
 
             // 29 frames so far; the shape steps down one row at 500 ms, and the scene follows.
