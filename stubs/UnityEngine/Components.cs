@@ -55,7 +55,7 @@ namespace UnityEngine
                 far = Math.Min(far, Math.Max(enter, leave));
             }
 
-            hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, distance = near };
+            hitInfo = new RaycastHit();
             return near <= far;
         }
     }
