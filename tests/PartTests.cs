@@ -83,6 +83,13 @@ namespace Tests
             Assert.Equal((1, TouchState.End, 0f, 0f), Active(0));
             Frame();
             Assert.Equal(0, Control.activeTouchCount);
+
+            // Ctrl let go the frame after it was pressed ends touch 1 too.
+            Input.keysHeld.Add(KeyCode.LeftControl);
+            Frame();
+            Input.keysHeld.Clear();
+            Frame();
+            Assert.Equal((1, TouchState.End, 0f, 0f), Active(0));
         }
 
         [Fact]

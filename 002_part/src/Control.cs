@@ -14,8 +14,8 @@ public class Control : MonoBehaviour {
     private static bool useTouchControl;
 
     /// <summary>
-    /// Visible half-extents in world units. The full screen height maps to 7.68 units, so the
-    /// height is ±3.84 around the center.
+    /// Visible half-extents in world units. cameraHeight is the view's half height, so the
+    /// height is ±7.68 around the center.
     /// </summary>
     public static Vector2 worldSpace = new Vector2(Screen.width, Screen.height) *(7.68f/Screen.height);
     private static float screenSize = Screen.height;
@@ -57,7 +57,7 @@ public class Control : MonoBehaviour {
 
     /// <summary>
     /// Turns pixels into world units centered on the screen: pixel 0 maps to -worldSpace and
-    /// Screen.height maps to +3.84.
+    /// Screen.height maps to +cameraHeight.
     /// </summary>
     private Vector2 FindCoords(Vector2 touchPosition) {
         return cameraHeight * 2.0f/(screenSize) * touchPosition - worldSpace;
@@ -160,7 +160,7 @@ public class Control : MonoBehaviour {
                     AddTouch(1, screen * 0.5f);
                 }
             }else {
-                if (ctrlState == TouchState.Touch) {
+                if (ctrlState == TouchState.Touch || ctrlState == TouchState.Begin) {
                     ctrlState = TouchState.End;
                     EndTouch(1, screen * 0.5f);
                 }else if (ctrlState == TouchState.End) {
