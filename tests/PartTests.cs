@@ -58,6 +58,13 @@ namespace Tests
             Input.leftButtonHeld = false;
             Frame();
             Assert.Equal(2, this.fired);
+
+            // On a touch device the mouse is simulated from the tap, which still fires once.
+            Input.leftButtonHeld = true;
+            Frame(Tap(0, TouchPhase.Began, 640, 400));
+            Input.leftButtonHeld = false;
+            Frame(Tap(0, TouchPhase.Ended, 640, 400));
+            Assert.Equal(3, this.fired);
         }
 
         [Fact]

@@ -51,8 +51,9 @@ public class ButtonCollider : MonoBehaviour {
         }
         RaycastHit hitMouse;
         // A mouse release over the button fires the action, without checking where the press
-        // started.
-        if(Input.GetMouseButtonUp(0) && buttonCollider.Raycast(InterfaceCamera.instance.camera.ScreenPointToRay(Input.mousePosition), out hitMouse, SCREEN_RAY_LENGTH) && action != null) {
+        // started. While there are touches the mouse is simulated from them, and the loop above
+        // has answered them.
+        if(Input.touchCount == 0 && Input.GetMouseButtonUp(0) && buttonCollider.Raycast(InterfaceCamera.instance.camera.ScreenPointToRay(Input.mousePosition), out hitMouse, SCREEN_RAY_LENGTH) && action != null) {
             action();
         }
 	}
