@@ -48,8 +48,9 @@ namespace PongProject
 
 			this.model.EventBus.AddListener(new GenericListener<GameOverEvent>(ev =>
 			{
-				// Clears pending animations so nothing moves blocks that are about to fade out.
-				this.animations.Clear();
+				// Drops pending animations but the fades of cleared rows, so nothing moves blocks that
+				// are about to fade out and every fading block is still removed.
+				this.animations = this.animations.Where(animation => animation is BlockRemoveAnimation).ToList();
 				this.animations.Add(new GameOverAnimation(1000, this.EntityManager.Find("GameOver")));
 
 				this.EntityManager.Remove(this.model.NextShape.Id);
