@@ -9,7 +9,7 @@ public class Interface : MonoBehaviour {
     /// <summary>
     /// By default, if the current interface is already a T, that one is returned and the old one is
     /// kept. Otherwise the old one is cleared and replaced. The new GameObject is created before
-    /// this check, so it stays in the scene even when the existing interface is returned.
+    /// this check, and destroyed again when the existing interface is returned.
     /// </summary>
     public static T Create<T> (bool dontReplaceSimilar = true) where T : Interface {
         GameObject interfaceObject = new GameObject();
@@ -21,6 +21,7 @@ public class Interface : MonoBehaviour {
         {
             if (currentInterface is T)
             {
+                Destroy(interfaceObject);
                 return (T)currentInterface;
             }else if (currentInterface != null)
             {
