@@ -56,8 +56,8 @@ public class HorisontalSegment : MonoBehaviour {
 			v[i*4+2] = Quaternion.Euler(0.0f, ((float)i/(seg-1) - 0.5f)*angularSize, 0.0f) * new Vector3(0.0f, -h2, innerRadius);
 			v[i*4+3] = Quaternion.Euler(0.0f, ((float)i/(seg-1) - 0.5f)*angularSize, 0.0f) * new Vector3(0.0f, +h2, innerRadius);
             
-            // Each column keeps four separate vertices (outer bottom, outer top, inner bottom,
-            // inner top), so every vertex carries one normal for its own face.
+            // Each column has four vertices (outer bottom, outer top, inner bottom, inner top),
+            // each shared by a wall and the bottom or top face, and they take that face's normal.
             n[i*4] = Quaternion.Euler(0.0f, ((float)i/(seg-1) - 0.5f)*angularSize, 0.0f) * new Vector3(0.0f, -1, 0);
 			n[i*4+1] = Quaternion.Euler(0.0f, ((float)i/(seg-1) - 0.5f)*angularSize, 0.0f) * new Vector3(0.0f, 1, 0);
 			n[i*4+2] = Quaternion.Euler(0.0f, ((float)i/(seg-1) - 0.5f)*angularSize, 0.0f) * new Vector3(0.0f, -1, 0);
