@@ -17,7 +17,7 @@ public class Control : MonoBehaviour {
     /// Visible half-extents in world units. cameraHeight is the view's half height, so the
     /// height is ±7.68 around the center.
     /// </summary>
-    public static Vector2 worldSpace = new Vector2(Screen.width, Screen.height) *(7.68f/Screen.height);
+    public static Vector2 worldSpace = new Vector2(Screen.width, Screen.height) *(cameraHeight/Screen.height);
     private static float screenSize = Screen.height;
     public static Vector2 mousePosition;
 
