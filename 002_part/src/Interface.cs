@@ -31,7 +31,7 @@ public class Interface : MonoBehaviour {
         {
             currentInterface.Clear();
         }
-        currentInterface = (Interface)interfaceObject.AddComponent<T>();
+        currentInterface = interfaceObject.AddComponent<T>();
         return (T)currentInterface;
     }
     
