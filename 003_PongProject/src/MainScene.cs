@@ -58,10 +58,8 @@ namespace PongProject
 
 				foreach (var block in this.model.Blocks)
 				{
-                    // Copied into a local so each callback removes its own block.
-                    var capturedBlock = block;
 					// Each board block fades for 2000 ms and is removed from the scene when done.
-					this.animations.Add(new BlockRemoveAnimation(this.EntityManager.Find(block.Id), 2000, () => this.EntityManager.Remove(capturedBlock.Id)));
+					this.animations.Add(new BlockRemoveAnimation(this.EntityManager.Find(block.Id), 2000, () => this.EntityManager.Remove(block.Id)));
 				}
 			}));
 
@@ -86,9 +84,8 @@ namespace PongProject
 
 			this.model.EventBus.AddListener(new GenericListener<BlockRemovedEvent>(ev =>
 			{
-                var block = ev.Block;
                 // Cleared rows fade for 500 ms; the entity is removed only in the callback.
-                this.animations.Add(new BlockRemoveAnimation(this.EntityManager.Find<Entity>(ev.Block.Id), 500.0, () => this.EntityManager.Remove(block.Id)));
+                this.animations.Add(new BlockRemoveAnimation(this.EntityManager.Find<Entity>(ev.Block.Id), 500.0, () => this.EntityManager.Remove(ev.Block.Id)));
 			}));
 
 			this.model.EventBus.AddListener(new GenericListener<BlockMovedEvent>(ev =>
@@ -121,13 +118,13 @@ namespace PongProject
 			var scoreText = new Entity("ScoreText")
 				.AddComponent(new Transform2D { X = 15, Y = 123, XScale = 0.6f, YScale = 0.6f, DrawOrder = 0.3f });
 
-			var text = scoreText.AddComponent(new TextControl("Content/Roboto.wpk")
+			scoreText.AddComponent(new TextControl("Content/Roboto.wpk")
 			{
 				Text = this.model.Score.ToString(CultureInfo.InvariantCulture),
 				Foreground = Color.White
 			}).AddComponent(new TextControlRenderer());
 
-			this.EntityManager.Add(text);
+			this.EntityManager.Add(scoreText);
 
 			var gameOverEntity = new Entity("GameOver")
 				.AddComponent(new Transform2D { DrawOrder = 0.2f, Opacity = 1.0f })
@@ -139,10 +136,10 @@ namespace PongProject
 			var restartLabelEntity = new Entity("RestartLabel")
 				.AddComponent(new Transform2D { Y = 10.0f, Opacity = 1.0f, DrawOrder = 0.0f });
 
-			var restartLabel = restartLabelEntity.AddComponent(new TextControl("Content/Roboto.wpk") { Text = "Restart in 9 seconds", Foreground = Color.White, HorizontalAlignment = HorizontalAlignment.Center })
+			restartLabelEntity.AddComponent(new TextControl("Content/Roboto.wpk") { Text = "Restart in 9 seconds", Foreground = Color.White, HorizontalAlignment = HorizontalAlignment.Center })
 				.AddComponent(new TextControlRenderer());
 
-			this.EntityManager.Add(restartLabel);
+			this.EntityManager.Add(restartLabelEntity);
 
 			this.model.StartGame();
 		}
@@ -222,14 +219,14 @@ namespace PongProject
 
 		private Entity CreateShapeEntity(Shape shape)
 		{
-			var block = new Entity(shape.Id);
+			var entity = new Entity(shape.Id);
 
 			foreach (var child in shape.Blocks.Select(this.CreateBlockEntity))
 			{
-				block.AddChild(child);
+				entity.AddChild(child);
 			}
 
-			return block;
+			return entity;
 		}
 
 		private Entity CreateBlockEntity(Block block)
@@ -239,9 +236,7 @@ namespace PongProject
 				.AddComponent(new Sprite("Content/block.wpk") { TintColor = block.Color });
 
 			// Blocks start at their cell position and draw above the background and text.
-			var entityTransform = blockEntity.AddComponent(new Transform2D { X = GetBlockPosition(block).X, Y = GetBlockPosition(block).Y, DrawOrder = 10f });
-
-			return entityTransform;
+			return blockEntity.AddComponent(new Transform2D { X = GetBlockPosition(block).X, Y = GetBlockPosition(block).Y, DrawOrder = 10f });
 		}
 	}
 }
