@@ -16,7 +16,7 @@ namespace PongProject.GameModel
 		private readonly Entity entity;
 		private readonly double duration;
 
-		public BlockMovementAnimation(Block block, WaveEngine.Framework.Entity entity, double duration)
+		public BlockMovementAnimation(Block block, Entity entity, double duration)
 		{
 			this.block = block;
 			this.entity = entity;
